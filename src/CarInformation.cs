@@ -1,0 +1,55 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class CarInformation : MonoBehaviour
+{
+	public int CarId;
+
+	public int Engine;
+
+	public int Tire;
+
+	public int Repair;
+
+	public int Gas;
+
+	public int[] EngineUpgradePrices;
+
+	public int[] RepairUpgradePrices;
+
+	public int[] TireUpgradePrices;
+
+	public int[] GasUpgradePrices;
+
+	public int CarPrice = 100000;
+
+	public bool CarLocked = true;
+
+	public DisplayBar displayEngine;
+
+	public DisplayBar displayTire;
+
+	public DisplayBar displayRepair;
+
+	public DisplayBar displayGas;
+
+	public void ShowInfo()
+	{
+		if (Object.op_Implicit((Object)(object)displayEngine))
+		{
+			displayEngine.UpdateBar(Engine);
+		}
+		if (Object.op_Implicit((Object)(object)displayTire))
+		{
+			displayTire.UpdateBar(Tire);
+		}
+		if (Object.op_Implicit((Object)(object)displayRepair))
+		{
+			displayRepair.UpdateBar(Repair);
+		}
+		if (Object.op_Implicit((Object)(object)displayGas))
+		{
+			displayGas.UpdateBar(Gas);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class CoinShape : MonoBehaviour
+{
+	public int TotalCoins;
+
+	public RandomCoins randomCoins;
+
+	public void CoinTaken()
+	{
+		TotalCoins = TotalCoins - 1;
+		if (TotalCoins <= 0)
+		{
+			randomCoins.CoinsEnded();
+		}
+	}
+}

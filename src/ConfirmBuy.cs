@@ -1,0 +1,54 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class ConfirmBuy : MonoBehaviour
+{
+	public tk2dSprite[] BuyMessages;
+
+	public tk2dTextMesh priceSprite;
+
+	public tk2dTextMesh totalScoreSprite;
+
+	public Vector3 hidelocation = new Vector3(3000f, 0f, 0f);
+
+	private void Start()
+	{
+		HidePopup();
+		for (int i = 0; i < BuyMessages.Length; i++)
+		{
+			((Component)BuyMessages[i]).gameObject.renderer.enabled = false;
+		}
+	}
+
+	public void DisplayPopup(int id = 0, int price = 0, int TotalScore = 0)
+	{
+		((Component)this).transform.localPosition = Vector3.zero;
+		if (BuyMessages.Length <= 0)
+		{
+			return;
+		}
+		for (int i = 0; i < BuyMessages.Length; i++)
+		{
+			((Component)BuyMessages[i]).gameObject.renderer.enabled = false;
+		}
+		if (id < BuyMessages.Length)
+		{
+			((Component)BuyMessages[id]).gameObject.renderer.enabled = true;
+		}
+		if (Object.op_Implicit((Object)(object)priceSprite))
+		{
+			priceSprite.text = price.ToString();
+			priceSprite.Commit();
+		}
+		if (Object.op_Implicit((Object)(object)totalScoreSprite))
+		{
+			totalScoreSprite.text = TotalScore.ToString();
+			totalScoreSprite.Commit();
+		}
+	}
+
+	public void HidePopup()
+	{
+		((Component)this).transform.localPosition = hidelocation;
+	}
+}

@@ -1,0 +1,13 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class ExitGame : MonoBehaviour
+{
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			Application.Quit();
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System.Runtime.CompilerServices;
+using ArabicSupport;
+using UnityEngine;
+
+public class FixGUITextCS : MonoBehaviour
+{
+	public string text;
+
+	public bool tashkeel = true;
+
+	public bool hinduNumbers = true;
+
+	public FixGUITextCS()
+	{
+	}
+
+	private void Start()
+	{
+		((GUIText)((Component)this).gameObject.guiText).@text = ArabicFixer.Fix(this.@text, this.@tashkeel, this.@hinduNumbers);
+	}
+
+	private void Update()
+	{
+	}
+}

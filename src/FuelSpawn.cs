@@ -1,0 +1,123 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class FuelSpawn : MonoBehaviour
+{
+	public Transform[] SpawnPoints;
+
+	public FuelCollect FuelCanister;
+
+	public tk2dSprite trackerSprite;
+
+	public int maxCollectible = -1;
+
+	public int easySpawnPoints = 10;
+
+	public int mediumSpawnPoints = 20;
+
+	public int easyTotal = 20;
+
+	public int mediumTotal = 30;
+
+	private int totalCollected;
+
+	public tk2dTextMesh fuelText;
+
+	private MissionsManager missions;
+
+	private void Awake()
+	{
+		missions = GameObject.Find("_Missions").GetComponent<MissionsManager>();
+	}
+
+	private void OnEnable()
+	{
+		FuelCanister.FuelCollected += RespawnCanister;
+	}
+
+	private void OnDisable()
+	{
+		FuelCanister.FuelCollected -= RespawnCanister;
+	}
+
+	private void Start()
+	{
+		if (easySpawnPoints > mediumSpawnPoints)
+		{
+			easySpawnPoints = mediumSpawnPoints = SpawnPoints.Length;
+		}
+		if (easySpawnPoints > SpawnPoints.Length || mediumSpawnPoints > SpawnPoints.Length)
+		{
+			easySpawnPoints = mediumSpawnPoints = SpawnPoints.Length;
+		}
+	}
+
+	private void RespawnCanister()
+	{
+		totalCollected++;
+		if (Object.op_Implicit((Object)(object)missions))
+		{
+			missions.CheckMissions(MissionActions.Collect, MissionGoals.Fuel, totalCollected, false);
+		}
+		if (PlayerPrefs.HasKey("SelectedStage"))
+		{
+			int maxFuel = 0;
+			if (PlayerPrefs.HasKey("StageMaxFuel" + PlayerPrefs.GetInt("SelectedStage").ToString()))
+			{
+				maxFuel = PlayerPrefs.GetInt("StageMaxFuel" + PlayerPrefs.GetInt("SelectedStage").ToString());
+			}
+			else
+			{
+				PlayerPrefs.SetInt("StageMaxFuel" + PlayerPrefs.GetInt("SelectedStage").ToString(), 0);
+				maxFuel = 0;
+			}
+			if (totalCollected > maxFuel)
+			{
+				PlayerPrefs.SetInt("StageMaxFuel" + PlayerPrefs.GetInt("SelectedStage").ToString(), totalCollected);
+			}
+			if (fuelText != null)
+			{
+				fuelText.text = totalCollected.ToString();
+				fuelText.Commit();
+			}
+		}
+		if (maxCollectible == -1)
+		{
+			int selectSpawn = 0;
+			if (totalCollected <= easyTotal)
+			{
+				selectSpawn = Random.Range(0, easySpawnPoints);
+			}
+			else if (totalCollected <= easyTotal + mediumTotal)
+			{
+				selectSpawn = Random.Range(0, mediumSpawnPoints);
+			}
+			else
+			{
+				selectSpawn = Random.Range(0, SpawnPoints.Length);
+			}
+			if (((Component)FuelCanister).gameObject.transform.position == SpawnPoints[selectSpawn].transform.position)
+			{
+				RespawnCanister();
+			}
+			else
+			{
+				((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
+			}
+		}
+		else if (totalCollected <= maxCollectible)
+		{
+			int selectSpawn2 = Random.Range(0, SpawnPoints.Length);
+			((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn2].transform.position;
+		}
+		else
+		{
+			((Component)FuelCanister).collider.enabled = false;
+			((Component)FuelCanister).transform.position = new Vector3(1024f, 0f, 0f);
+			if (Object.op_Implicit((Object)(object)trackerSprite))
+			{
+				((Component)trackerSprite).renderer.enabled = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class PickCoin : MonoBehaviour {
+	public CoinsScore Score;
+
+	void OnEnable () {
+	}
+
+	void OnDisable () {
+	}
+
+	/// <summary>
+	/// Each coin picked adds exactly one to the score.
+	/// </summary>
+	void PickedCoin() {
+		Score.AddScore(1);
+	}
+}

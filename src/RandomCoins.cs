@@ -1,0 +1,37 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class RandomCoins : MonoBehaviour
+{
+	public GameObject[] coinShapes;
+
+	private GameObject currentShape;
+
+	private CoinShape CoinShapeScript;
+
+	private void Awake()
+	{
+		int selectShape = Random.Range(0, coinShapes.Length);
+		CreateShape(selectShape);
+	}
+
+	public void CoinsEnded()
+	{
+		((MonoBehaviour)this).Invoke("RecreateShape", 5f);
+	}
+
+	private void RecreateShape()
+	{
+		Object.Destroy((Object)(object)currentShape);
+		int selectShape = Random.Range(0, coinShapes.Length);
+		CreateShape(selectShape);
+	}
+
+	private void CreateShape(int selectShape)
+	{
+		currentShape = (GameObject)(object)(Object.Instantiate(coinShapes[selectShape]) as GameObject);
+		currentShape.transform.position = ((Component)this).gameObject.transform.position;
+		CoinShapeScript = currentShape.GetComponent<CoinShape>();
+		CoinShapeScript.randomCoins = this;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class facebookMainListener : MonoBehaviour {
+	
+	public facebookMain facebookmain;
+}
