@@ -98,6 +98,7 @@ public class FuelSpawn : MonoBehaviour
 			}
 			if (((Component)FuelCanister).gameObject.transform.position == SpawnPoints[selectSpawn].transform.position)
 			{
+				totalCollected--;
 				RespawnCanister();
 			}
 			else

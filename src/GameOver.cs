@@ -23,15 +23,16 @@ public class GameOver : MonoBehaviour {
 	public Timer timer;
 	public TextSlideEffect[] slideEffect;
 	private MissionsManager missions;
+	private int savedScore;
 
 	void Awake () {
 		missions = GameObject.Find("_Missions").GetComponent<MissionsManager>();
 		FacebookCombo.init ();
+		Time.timeScale = 1.0f;
 	}
 
 	void Start () {
 		StartPosition = gameObject.transform.localPosition;
-		Time.timeScale = 1.0f;
 		GameFinished = false;
 	}
 
@@ -45,9 +46,10 @@ public class GameOver : MonoBehaviour {
 			if(currentScore && driftscore) {
 				TotalScore = currentScore.CurrentScore + driftscore.CurrentScore;
 			}
-			// Adds this run to the lifetime total. A revived run that ends again adds its full
-			// total again.
-			PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + TotalScore);
+			// Adds to the lifetime total what the run gained since it was last added, so a revived
+			// run that ends again counts once.
+			PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + TotalScore - savedScore);
+			savedScore = TotalScore;
 			if(missions) {
 				missions.CheckMissions(MissionActions.Collect, MissionGoals.PerMissionCoins, TotalScore);
 			}
@@ -102,6 +104,7 @@ public class GameOver : MonoBehaviour {
 	
 	public void ReturnHome () {
 		if(GameFinished) {
+			PlayerPrefs.DeleteKey("PlayStage");
 			Application.LoadLevel ("Loading");
 		}
 	}

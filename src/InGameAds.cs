@@ -16,7 +16,7 @@ public class InGameAds : MonoBehaviour
 		AdMob.setTestDevices(new string[1] { "YOUR_TEST_DEVICE_ID" });
 		if (EnableAdmobBanner)
 		{
-			AdMob.createBanner("YOUR_BANNER_AD_UNIT_ID_1", "YOUR_BANNER_AD_UNIT_ID_2", AdMobBanner.BANNER, AdMobLocation.BOTTOM_CENTER);
+			AdMob.createBanner("YOUR_BANNER_AD_UNIT_ID_1", "YOUR_BANNER_AD_UNIT_ID_2", AdMobBanner.Banner, AdMobLocation.BottomCenter);
 		}
 		((MonoBehaviour)this).StartCoroutine(RequestInterstital());
 	}

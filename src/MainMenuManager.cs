@@ -265,6 +265,7 @@ public class MainMenuManager : MonoBehaviour {
 			InAppManager.purchaseConsumableProduct(packageId, (didSucceed) => {
 
 				Debug.Log("purchasing product " + packageId + " result: " + didSucceed);
+				GivePackage(packageId, Amount, didSucceed);
 			});
 			
 		}

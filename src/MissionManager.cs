@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 //GAME SPECIFIC - are the different types of things that can be asked in a mission
-public enum MissionActions  {Collect, PickRepair, CarDestroy}
-public enum MissionGoals    {Car, Color, CarGP, PerMissionCoins, Time, Distance };
+public enum MissionActions  {Collect, PickRepair, CarDestroy, Drift, Survive, BuyCarNo, Upgrade, Buy}
+public enum MissionGoals    {Car, Color, CarGP, PerMissionCoins, Time, Distance, DriftScore, Fuel, Duration, Engine, Tire, Health, Tank, Level };
 public enum MissionReward   {gold, rating};
 
 [System.Serializable]

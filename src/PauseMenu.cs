@@ -7,10 +7,13 @@ public class PauseMenu : MonoBehaviour {
 	public GameOver gameOver;
 	public InGameAds ingameAds;
 
-	void Start () {
-		StartPosition = PausePopUp.localPosition;
+	void Awake () {
 		Time.timeScale = 1.0f;
 		AudioListener.pause = false;
+	}
+
+	void Start () {
+		StartPosition = PausePopUp.localPosition;
 	}
 
 	/// <summary>

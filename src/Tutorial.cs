@@ -13,7 +13,7 @@ public class Tutorial : MonoBehaviour {
 	/// The tutorial shows only when the key is missing. The key is then set even if the panels were
 	/// missing, so it never shows again.
 	/// </summary>
-	void Awake () {
+	void Start () {
 		if(!PlayerPrefs.HasKey("Tutorial")) {
 			if(GameGUI && tutHolder && gameOver && gameOver.GameFinished == false) {
 				tutHolder.localPosition = Vector3.zero;

@@ -1,0 +1,17 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class CarImpact : MonoBehaviour
+{
+	public delegate void CarImpactHandler();
+
+	public static event CarImpactHandler CarImpacted;
+
+	private void OnCollisionEnter(Collision collision)
+	{
+		if (CarImpact.CarImpacted != null)
+		{
+			CarImpact.CarImpacted();
+		}
+	}
+}
