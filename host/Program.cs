@@ -146,12 +146,12 @@ public static class Game
 		return sprite;
 	}
 
-	static Animation Clips(GameObject g, params string[] clips)
+	static Animation Clips(GameObject g, float length, params string[] clips)
 	{
 		Animation animation = g.AddComponent<Animation>();
 		foreach (string clip in clips)
 		{
-			animation.AddClip(new AnimationClip { length = clip.Contains("Slide") ? 0.5f : 1f }, clip);
+			animation.AddClip(new AnimationClip { length = length }, clip);
 		}
 		return animation;
 	}
@@ -210,7 +210,7 @@ public static class Game
 		car.displayTire = bars[1];
 		car.displayRepair = bars[2];
 		car.displayGas = bars[3];
-		Clips(car.gameObject, "CarSlideIn", "CarSlideOut");
+		Clips(car.gameObject, 0.5f, "CarSlideIn", "CarSlideOut");
 		return car;
 	}
 
@@ -258,7 +258,7 @@ public static class Game
 		menu.totalScoreSprite = Add<tk2dTextMesh>("Gold");
 		menu.Music = Sprite("MusicButton", null, "MusON", "MusOFF");
 		menu.MenuCamera = Obj("MenuCamera");
-		Clips(menu.MenuCamera, "SelectStageZoom");
+		Clips(menu.MenuCamera, 1f, "SelectStageZoom");
 		menu.confirmPopup = Add<ConfirmBuy>("ConfirmPopup");
 		menu.confirmPopup.BuyMessages = new[] { "Engine", "Tire", "Repair", "Gas", "Car", "Stage" }.Select(name => Sprite("Buy" + name + "Message", menu.confirmPopup.transform)).ToArray();
 		menu.confirmPopup.priceSprite = Add<tk2dTextMesh>("ConfirmPrice", menu.confirmPopup.transform);
@@ -326,7 +326,7 @@ public static class Game
 			coin.AddComponent<Renderer>();
 			coin.AddComponent<Collider>();
 			coin.AddComponent<AudioSource>();
-			Clips(coin, "Coin Spin", "Coin Collect");
+			Clips(coin, 1f, "Coin Spin", "Coin Collect");
 			coin.AddComponent<CoinCollect>();
 		}
 		Engine.Prefab(shape.gameObject);
@@ -364,7 +364,7 @@ public static class Game
 		over.timer = Add<Timer>("Timer", gui);
 		over.timer.timeDisplay = Add<tk2dTextMesh>("RunTime", over.transform);
 		TextSlideEffect slide = Add<TextSlideEffect>("ScoreSlide", over.transform);
-		slide.effectAnimation = Clips(slide.gameObject, "Slide");
+		slide.effectAnimation = Clips(slide.gameObject, 0.5f, "Slide");
 		slide.effectparticles = slide.gameObject.AddComponent<ParticleSystem>();
 		over.slideEffect = new[] { slide };
 
@@ -399,7 +399,7 @@ public static class Game
 		drift.gameOver = over;
 		drift.highestDriftScore = Add<tk2dTextMesh>("HighestDrift", over.transform);
 		DriftCoinsEffect effect = Add<DriftCoinsEffect>("DriftCoin", drift.transform);
-		effect.Coin = Clips(effect.gameObject, "DriftCoinSpin");
+		effect.Coin = Clips(effect.gameObject, 1f, "DriftCoinSpin");
 		effect.CoinExplode = Sprite("DriftCoinExplode", effect.transform);
 		drift.Coins = new[] { effect };
 

@@ -69,8 +69,6 @@ namespace UnityEngine
 			return gameObject.transform;
 		}
 
-		public bool activeSelf { get { return active; } }
-
 		internal bool activeInHierarchy
 		{
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -113,20 +111,14 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			if (Engine.Call(this, methodName, value == null ? new object[0] : new[] { value }) == 0 && options == SendMessageOptions.RequireReceiver)
+			if (Engine.Call(this, methodName) == 0 && options == SendMessageOptions.RequireReceiver)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
 		}
 
 		public static GameObject Find(string name)
@@ -141,15 +133,12 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		internal override bool gone { get { return destroyed || go.gone; } }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
-		public Animation animation { get { return go.animation; } }
-		public AudioSource audio { get { return go.audio; } }
-		public GUIText guiText { get { return go.guiText; } }
+		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 
 		public T GetComponent<T>() where T : Component
 		{

@@ -290,7 +290,7 @@ public class StageTests : Play
 	public void ArabicTextIsShapedInDisplayOrder()
 	{
 		Assert.Equal("\u0663 \uFEDA\uFE97\uFEAD\uFE8E\uFEF4\uFEB3 \uFEAE\uFE98\uFEA7\uFE8D", Get<TextMesh>("Title").text);
-		Assert.Equal("\uFEE1\uFEFC\uFEB3", Get<GUIText>("Hint").guiText.text);
+		Assert.Equal("\uFEE1\uFEFC\uFEB3", Get<GUIText>("Hint").text);
 		Assert.EndsWith("\uFE94\uFE92\uFECC\uFEE0\uFEDF\uFE8D \uFEF2\uFED3 \uFEDA\uFE91 \uFE8E\uFE92\uFEA3\uFEAE\uFEE3", Get<GUIText>("ArabicExample").text);
 	}
 }
