@@ -7,7 +7,7 @@ using Xunit;
 
 // Each test starts the game as the host does, from fresh PlayerPrefs kept apart from the player's,
 // and plays it with the host's typed commands.
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
 	protected readonly StringWriter screen = new StringWriter();
 
@@ -24,6 +24,12 @@ public abstract class Play
 		InAppManager.paid = false;
 		Prime31.Facebook.instance.postScore(0, posted => { });
 		Restart();
+	}
+
+	// The engine logs what a script throws, as Unity does; no test may end with such an error.
+	public void Dispose()
+	{
+		Assert.DoesNotContain("Error:", screen.ToString());
 	}
 
 	protected void Restart()
