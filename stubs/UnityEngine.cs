@@ -437,6 +437,11 @@ namespace UnityEngine
 			{
 				prefs[key] = value;
 			}
+			Save();
+		}
+
+		static void Save()
+		{
 			File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
 		}
 
@@ -461,7 +466,7 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			prefs.Clear();
-			Set("", null);
+			Save();
 		}
 	}
 
@@ -624,7 +629,6 @@ namespace UnityEngine
 			public IEnumerator body;
 			public int frame;
 			public float until;
-			public object waiting;
 		}
 
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -705,7 +709,7 @@ namespace UnityEngine
 			}
 			foreach (Routine r in routines.ToList())
 			{
-				if (r.frame < frame && Time.time >= r.until && !(r.waiting is WWW && !((WWW)r.waiting).isDone))
+				if (r.frame < frame && Time.time >= r.until)
 				{
 					Step(r);
 				}
@@ -867,8 +871,7 @@ namespace UnityEngine
 				Debug.LogError(e);
 				return;
 			}
-			r.waiting = r.body.Current;
-			WaitForSeconds wait = r.waiting as WaitForSeconds;
+			WaitForSeconds wait = r.body.Current as WaitForSeconds;
 			r.until = wait == null ? 0f : Time.time + wait.seconds;
 		}
 
