@@ -188,6 +188,11 @@ public class GameOver : MonoBehaviour {
 			if(carInput) {
 				carInput.SendMessage("EnableInput", SendMessageOptions.DontRequireReceiver);
 			}
+			if(timer) {
+				timer.StartTimer();
+			}
+			// The drift is already in the score since EndGame.
+			driftscore.ScoreReset();
 			// TotalScore is recomputed from the score counters at the next EndGame.
 			currentScore.SubtractScore(RevivePrice);
 		}

@@ -31,7 +31,8 @@ public class Timer : MonoBehaviour {
 	}
 
 	public void StartTimer () {
-		startTime = Time.time;
+		// Goes on from the time already played, so a revived run keeps its time.
+		startTime = Time.time - playTime;
 		go = true;
 	}
 

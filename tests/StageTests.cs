@@ -109,6 +109,7 @@ public class StageTests : Play
 			Do("enter Coin" + i);
 		}
 		Assert.Equal(10 * coins, Score("Score"));
+		Assert.Equal(coins, Score("CoinsPicked"));
 		Do("wait 1.1");
 		Assert.False(On("Coin1"));
 		Do("wait 4");
@@ -188,16 +189,21 @@ public class StageTests : Play
 	public void ReviveRefuelsRepairsAndTheRunIsSavedOnce()
 	{
 		Race();
-		Get<CoinsScore>("Score").SetScore(600);
-		Do("wait 5", "hit", "GameOver EndGame", "GameOver ContinuePlay");
+		Do("wait 5", "hit");
+		Get<CoinsScore>("DriftScore").SetScore(600);
+		Do("GameOver EndGame");
+		float firstTime = Get<Timer>("Timer").playTime;
+		Do("GameOver ContinuePlay");
 		Assert.False(Over.GameFinished);
 		Assert.Equal(new Vector3(0f, 1000f, 0f), At("GameOver"));
 		Assert.Equal(0.3f, Fuel, 3);
 		Assert.True(Get<DamageBar>("DamageBar").DamageBarDisplay[1].renderer.enabled);
 		Assert.Contains("Car: input enabled", screen.ToString());
 		Assert.Equal(100, Score("Score"));
-		Do("GameOver EndGame");
+		Do("wait 1", "GameOver EndGame");
+		Assert.Equal("100", Text("FinalScoreText"));
 		Assert.Equal(100, Pref("TotalScore"));
+		Assert.True(Get<Timer>("Timer").playTime > firstTime + 0.9f, "the run time goes on after a revive");
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen.ToString(), "score 600 posted"));
 		Assert.DoesNotContain("score 100 posted", screen.ToString());
 	}
@@ -266,8 +272,11 @@ public class StageTests : Play
 	}
 
 	[Fact]
-	public void EscapeQuits()
+	public void EscapeQuitsInTheMenuAndInAStage()
 	{
+		Do("key Escape");
+		Assert.True(Engine.quit);
+		Engine.quit = false;
 		Race();
 		Do("key Escape");
 		Assert.True(Engine.quit);
