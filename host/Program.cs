@@ -392,7 +392,7 @@ public static class Game
 
 		RandomCoins coins = Add<RandomCoins>("Coins", null, 0f, 0f, 20f);
 		coins.coinShapes = new[] { CoinShape("CoinLine", 3), CoinShape("CoinArc", 5) };
-		Add<PickCoin>("PickCoin").Score = over.currentScore;
+		Add<PickCoin>("PickCoin").Score = Score("CoinsPicked", gui, true);
 		CoinsDriftCounter drift = Add<CoinsDriftCounter>("DriftCounter", gui);
 		drift.ScoreDisplay = over.driftscore;
 		drift.FinalDisplay = over.currentScore;

@@ -4,9 +4,11 @@ public class PickCoin : MonoBehaviour {
 	public CoinsScore Score;
 
 	void OnEnable () {
+		CoinCollect.CoinCollected += PickedCoin;
 	}
 
 	void OnDisable () {
+		CoinCollect.CoinCollected -= PickedCoin;
 	}
 
 	/// <summary>
