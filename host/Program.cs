@@ -88,7 +88,7 @@ public static class Game
 			}
 			Engine.Frame(FrameTime);
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
 		{
 			Console.WriteLine("? " + e.Message);
 		}
@@ -177,7 +177,7 @@ public static class Game
 	}
 
 	// The same mission list in every scene; each action that the scripts check has a mission.
-	static MissionsManager Missions(int rows)
+	static MissionsManager Missions(int rows, Transform rowParent = null)
 	{
 		MissionsManager missions = Add<MissionsManager>("_Missions");
 		missions.missions = new[] {
@@ -190,7 +190,7 @@ public static class Game
 			Mission(MissionActions.Buy, MissionGoals.Level, 1, 2000, "اشتر مرحلة جديدة"),
 			Mission(MissionActions.BuyCarNo, MissionGoals.Car, 1, 2000, "اشتر السيارة الثانية"),
 		};
-		missions.displayMission = Enumerable.Range(1, rows).Select(i => MissionRow("Mission" + i, missions.transform)).ToArray();
+		missions.displayMission = Enumerable.Range(1, rows).Select(i => MissionRow("Mission" + i, rowParent ?? missions.transform)).ToArray();
 		missions.MissionSuccessDisplay = Obj("MissionSuccess", null, 0f, 100f).transform;
 		missions.MissionDetails = Arabic("MissionDetails", missions.MissionSuccessDisplay);
 		return missions;
@@ -225,7 +225,9 @@ public static class Game
 
 	static void MainMenu()
 	{
-		MissionsManager missions = Missions(3);
+		// The main menu's mission rows stand in the missions popup and come and go with it.
+		Transform missionsPopup = Obj("MissionsPopup", null, 3000f).transform;
+		MissionsManager missions = Missions(3, missionsPopup);
 		Transform carSelect = Obj("CarSelect").transform;
 		Transform stageSelect = Obj("StageSelect", null, 3000f).transform;
 		// The locks place themselves at Start, before the menu shows or hides them.
@@ -264,7 +266,7 @@ public static class Game
 		menu.confirmPopup.priceSprite = Add<tk2dTextMesh>("ConfirmPrice", menu.confirmPopup.transform);
 		menu.confirmPopup.totalScoreSprite = Add<tk2dTextMesh>("ConfirmGold", menu.confirmPopup.transform);
 		menu.NoMoneyPopup = Obj("NoMoneyPopup", null, 3000f).transform;
-		menu.MissionsPopup = Obj("MissionsPopup", null, 3000f).transform;
+		menu.MissionsPopup = missionsPopup;
 		menu.PleaseWait = Obj("PleaseWait", null, 3000f).transform;
 		menu.rateusPopup = Obj("RateUsPopup", null, 3000f).transform;
 		menu.missionsManager = missions;
@@ -306,6 +308,7 @@ public static class Game
 		GameObject example = Obj("ArabicExample");
 		example.AddComponent<GUIText>();
 		example.AddComponent<SetArabicTextExample>().text = "مرحبا بك في اللعبة";
+		Add<ExitGame>("Exit");
 	}
 
 	static CoinsScore Score(string name, Transform parent, bool countsNoCoins)

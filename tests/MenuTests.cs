@@ -203,6 +203,7 @@ public class MenuTests : Play
 		Assert.Equal("1500", Text("Mission3Reward"));
 		Do("MainMenuManager HideMissionsPopup");
 		Assert.Equal(Hidden, At("MissionsPopup"));
+		Assert.Equal(Hidden, GameObject.Find("Mission1").transform.position);
 	}
 
 	[Fact]
