@@ -289,7 +289,6 @@ public static class Game
 		menu.facebookobj.gameObject.AddComponent<facebookMainListener>().facebookmain = menu.facebookobj;
 		menu.rateUsLink = Add<OpenLink>("RateUs");
 		menu.rateUsLink.mainmenu = menu;
-		menu.rateUsLink.androidLink = "https://play.google.com/store/apps/details?id=YOUR_APP_ID";
 		LikeLink like = Add<LikeLink>("Like");
 		like.likeSprite = Sprite("LikeButton", like.transform);
 		like.mainmenuManager = menu;

@@ -84,27 +84,25 @@ public class FuelSpawn : MonoBehaviour
 		if (maxCollectible == -1)
 		{
 			int selectSpawn = 0;
+			int spawnCount = 0;
 			if (totalCollected <= easyTotal)
 			{
-				selectSpawn = Random.Range(0, easySpawnPoints);
+				spawnCount = easySpawnPoints;
 			}
 			else if (totalCollected <= easyTotal + mediumTotal)
 			{
-				selectSpawn = Random.Range(0, mediumSpawnPoints);
+				spawnCount = mediumSpawnPoints;
 			}
 			else
 			{
-				selectSpawn = Random.Range(0, SpawnPoints.Length);
+				spawnCount = SpawnPoints.Length;
 			}
-			if (((Component)FuelCanister).gameObject.transform.position == SpawnPoints[selectSpawn].transform.position)
+			selectSpawn = Random.Range(0, spawnCount);
+			if (((Component)FuelCanister).gameObject.transform.position == SpawnPoints[selectSpawn].transform.position && spawnCount > 1)
 			{
-				totalCollected--;
-				RespawnCanister();
+				selectSpawn = (selectSpawn + Random.Range(1, spawnCount)) % spawnCount;
 			}
-			else
-			{
-				((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
-			}
+			((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
 		}
 		else if (totalCollected <= maxCollectible)
 		{

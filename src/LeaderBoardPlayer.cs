@@ -34,7 +34,6 @@ public class LeaderBoardPlayer : MonoBehaviour {
 	    const float timeOut = 4;
 	   
 	    WWW www = new WWW("http://graph.facebook.com/" + userId + "/picture?type=normal");
-	    yield return www;
 	   
 	    float elapsedTime = 0.0f;
 	   
@@ -47,8 +46,9 @@ public class LeaderBoardPlayer : MonoBehaviour {
 	   
 	    if (!string.IsNullOrEmpty(www.error)) {
 	        Debug.Log ("Error attempting to load profile image: " + www.error);
-	    } else if (avatar != null) {
+	    } else if (avatar != null && www.isDone) {
 	        avatar.renderer.material.mainTexture = www.texture;
 	    }
+	    www.Dispose();
 	}
 }

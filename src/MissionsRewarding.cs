@@ -54,7 +54,10 @@ public class MissionsRewarding : MonoBehaviour {
 			}
 		}
 		
-		MissionRewardPopup.localPosition = HideObject;
+		if(MissionRewardPopup)
+		{
+			MissionRewardPopup.localPosition = HideObject;
+		}
 		missionManager.MissionsStart();
 	}
 }

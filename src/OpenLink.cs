@@ -8,7 +8,9 @@ public class OpenLink : MonoBehaviour {
 	
 	void GoToLink()
 	{
+#if UNITY_ANDROID
 		linkTo = androidLink;
+#endif
 		Application.OpenURL(linkTo);
 	}
 	

@@ -508,6 +508,9 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
+
+		// A file read here holds nothing open.
+		public void Dispose() { }
 	}
 
 	public class Texture2D : Object { }

@@ -204,6 +204,10 @@ public class MenuTests : Play
 		Do("MainMenuManager HideMissionsPopup");
 		Assert.Equal(Hidden, At("MissionsPopup"));
 		Assert.Equal(Hidden, GameObject.Find("Mission1").transform.position);
+		Get<MissionsRewarding>("MissionsRewarding").MissionRewardPopup = null;
+		PlayerPrefs.SetInt("Mission1", 1);
+		Do("MissionsRewarding DoReward");
+		Assert.Equal(2, Pref("Active1"));
 	}
 
 	[Fact]
@@ -249,11 +253,12 @@ public class MenuTests : Play
 	[Fact]
 	public void RateUsAndLikePayOnceAndHide()
 	{
-		Do("RateUs RateUsLink", "RateUs RateUsLink", "Like GoToLink", "Like GoToLink");
+		Do("RateUs RateUsLink", "RateUs RateUsLink");
+		Assert.Contains("Open URL: http://itunes.com/apps/velsavia-inc.", screen.ToString());
+		Do("Like GoToLink", "Like GoToLink");
 		Assert.Equal("6000", Text("Gold"));
 		Assert.Equal(Hidden, At("RateUsPopup"));
 		Assert.Null(GameObject.Find("LikeButton"));
-		Assert.Contains("Open URL: https://play.google.com/store/apps/details?id=YOUR_APP_ID", screen.ToString());
 	}
 
 	[Fact]

@@ -85,6 +85,9 @@ public class StageTests : Play
 		}
 		Assert.Equal("40", Text("FuelCount"));
 		Assert.Equal(2, Pref("Reward3"));
+		Get<FuelSpawn>("FuelSpawn").mediumSpawnPoints = 1;
+		Do("enter Canister", "enter Canister");
+		Assert.Equal("42", Text("FuelCount"));
 	}
 
 	[Fact]
