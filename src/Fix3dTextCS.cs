@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using ArabicSupport;
 using UnityEngine;
 
@@ -9,10 +8,6 @@ public class Fix3dTextCS : MonoBehaviour
 	public bool tashkeel = true;
 
 	public bool hinduNumbers = true;
-
-	public Fix3dTextCS()
-	{
-	}
 
 	private void Start()
 	{

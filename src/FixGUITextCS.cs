@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using ArabicSupport;
 using UnityEngine;
 
@@ -9,10 +8,6 @@ public class FixGUITextCS : MonoBehaviour
 	public bool tashkeel = true;
 
 	public bool hinduNumbers = true;
-
-	public FixGUITextCS()
-	{
-	}
 
 	private void Start()
 	{

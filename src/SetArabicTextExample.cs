@@ -1,14 +1,9 @@
-using System.Runtime.CompilerServices;
 using ArabicSupport;
 using UnityEngine;
 
 public class SetArabicTextExample : MonoBehaviour
 {
 	public string text;
-
-	public SetArabicTextExample()
-	{
-	}
 
 	private void Start()
 	{
