@@ -6,13 +6,13 @@ public class ArrowPointer : MonoBehaviour
 
 	private void Update()
 	{
-		if (Object.op_Implicit((Object)(object)fuelCannister))
+		if (fuelCannister)
 		{
-			Vector3 direction = fuelCannister.transform.position - ((Component)this).transform.position;
+			Vector3 direction = fuelCannister.transform.position - transform.position;
 			direction.y = 0f;
 			Quaternion targetRotation = Quaternion.LookRotation(direction);
-			((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, targetRotation, Time.deltaTime * 8f);
-			((Component)this).transform.eulerAngles = new Vector3(10f, ((Component)this).transform.eulerAngles.y, ((Component)this).transform.eulerAngles.z);
+			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 8f);
+			transform.eulerAngles = new Vector3(10f, transform.eulerAngles.y, transform.eulerAngles.z);
 		}
 	}
 }

@@ -8,9 +8,9 @@ public class CarImpact : MonoBehaviour
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		if (CarImpact.CarImpacted != null)
+		if (CarImpacted != null)
 		{
-			CarImpact.CarImpacted();
+			CarImpacted();
 		}
 	}
 }

@@ -34,19 +34,19 @@ public class CarInformation : MonoBehaviour
 
 	public void ShowInfo()
 	{
-		if (Object.op_Implicit((Object)(object)displayEngine))
+		if (displayEngine)
 		{
 			displayEngine.UpdateBar(Engine);
 		}
-		if (Object.op_Implicit((Object)(object)displayTire))
+		if (displayTire)
 		{
 			displayTire.UpdateBar(Tire);
 		}
-		if (Object.op_Implicit((Object)(object)displayRepair))
+		if (displayRepair)
 		{
 			displayRepair.UpdateBar(Repair);
 		}
-		if (Object.op_Implicit((Object)(object)displayGas))
+		if (displayGas)
 		{
 			displayGas.UpdateBar(Gas);
 		}

@@ -16,10 +16,10 @@ public class CoinCollect : MonoBehaviour
 
 	private void Awake()
 	{
-		coinShape = ((Component)((Component)((Component)this).gameObject.transform.root).gameObject).GetComponent<CoinShape>();
-		shapeRenderer = ((Component)this).gameObject.renderer;
-		shapeCollider = ((Component)this).gameObject.collider;
-		shapeAnimation = ((Component)this).gameObject.animation;
+		coinShape = transform.root.GetComponent<CoinShape>();
+		shapeRenderer = gameObject.renderer;
+		shapeCollider = gameObject.collider;
+		shapeAnimation = gameObject.animation;
 	}
 
 	private void OnBecameVisible()
@@ -34,21 +34,21 @@ public class CoinCollect : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		if (((Component)other).gameObject.tag == "Car")
+		if (other.gameObject.tag == "Car")
 		{
 			shapeCollider.enabled = false;
-			if (CoinCollect.CoinCollected != null)
+			if (CoinCollected != null)
 			{
-				CoinCollect.CoinCollected();
+				CoinCollected();
 			}
-			if (Object.op_Implicit((Object)(object)coinShape))
+			if (coinShape)
 			{
 				coinShape.CoinTaken();
-				((MonoBehaviour)this).Invoke("HideCoin", 1f);
+				Invoke("HideCoin", 1f);
 				shapeAnimation.CrossFade("Coin Collect");
-				if (Object.op_Implicit((Object)(object)((Component)this).audio))
+				if (audio)
 				{
-					((Component)this).audio.Play();
+					audio.Play();
 				}
 			}
 		}

@@ -8,7 +8,7 @@ public class CoinShape : MonoBehaviour
 
 	public void CoinTaken()
 	{
-		TotalCoins = TotalCoins - 1;
+		TotalCoins--;
 		if (TotalCoins <= 0)
 		{
 			randomCoins.CoinsEnded();

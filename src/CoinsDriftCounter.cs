@@ -33,7 +33,7 @@ public class CoinsDriftCounter : MonoBehaviour
 
 	public void DisplayCoin()
 	{
-		if (Object.op_Implicit((Object)(object)gameOver) && !gameOver.GameFinished && Object.op_Implicit((Object)(object)ScoreDisplay))
+		if (gameOver && !gameOver.GameFinished && ScoreDisplay)
 		{
 			ScoreDisplay.ScoreUpdate();
 		}
@@ -41,7 +41,7 @@ public class CoinsDriftCounter : MonoBehaviour
 
 	public void ConfirmScore()
 	{
-		if (Object.op_Implicit((Object)(object)gameOver) && !gameOver.GameFinished)
+		if (gameOver && !gameOver.GameFinished)
 		{
 			if (PlayerPrefs.HasKey("SelectedStage"))
 			{
@@ -71,7 +71,7 @@ public class CoinsDriftCounter : MonoBehaviour
 			}
 			if (missions != null)
 			{
-				missions.CheckMissions(MissionActions.Drift, MissionGoals.DriftScore, ScoreDisplay.CurrentScore, false);
+				missions.CheckMissions(MissionActions.Drift, MissionGoals.DriftScore, ScoreDisplay.CurrentScore);
 			}
 			FinalDisplay.AddScore(ScoreDisplay.CurrentScore);
 			ScoreDisplay.ScoreReset();

@@ -15,31 +15,31 @@ public class ConfirmBuy : MonoBehaviour
 		HidePopup();
 		for (int i = 0; i < BuyMessages.Length; i++)
 		{
-			((Component)BuyMessages[i]).gameObject.renderer.enabled = false;
+			BuyMessages[i].gameObject.renderer.enabled = false;
 		}
 	}
 
 	public void DisplayPopup(int id = 0, int price = 0, int TotalScore = 0)
 	{
-		((Component)this).transform.localPosition = Vector3.zero;
+		transform.localPosition = Vector3.zero;
 		if (BuyMessages.Length <= 0)
 		{
 			return;
 		}
 		for (int i = 0; i < BuyMessages.Length; i++)
 		{
-			((Component)BuyMessages[i]).gameObject.renderer.enabled = false;
+			BuyMessages[i].gameObject.renderer.enabled = false;
 		}
 		if (id < BuyMessages.Length)
 		{
-			((Component)BuyMessages[id]).gameObject.renderer.enabled = true;
+			BuyMessages[id].gameObject.renderer.enabled = true;
 		}
-		if (Object.op_Implicit((Object)(object)priceSprite))
+		if (priceSprite)
 		{
 			priceSprite.text = price.ToString();
 			priceSprite.Commit();
 		}
-		if (Object.op_Implicit((Object)(object)totalScoreSprite))
+		if (totalScoreSprite)
 		{
 			totalScoreSprite.text = TotalScore.ToString();
 			totalScoreSprite.Commit();
@@ -48,6 +48,6 @@ public class ConfirmBuy : MonoBehaviour
 
 	public void HidePopup()
 	{
-		((Component)this).transform.localPosition = hidelocation;
+		transform.localPosition = hidelocation;
 	}
 }

@@ -10,11 +10,11 @@ public class DisplayBar : MonoBehaviour
 		{
 			if (i < totalDisplay)
 			{
-				((Component)BarSprites[i]).gameObject.renderer.enabled = true;
+				BarSprites[i].gameObject.renderer.enabled = true;
 			}
 			else
 			{
-				((Component)BarSprites[i]).gameObject.renderer.enabled = false;
+				BarSprites[i].gameObject.renderer.enabled = false;
 			}
 		}
 	}

@@ -21,7 +21,7 @@ public class DriftCoinsEffect : MonoBehaviour
 
 	public void CoinEffect()
 	{
-		if (Object.op_Implicit((Object)(object)Coin))
+		if (Coin)
 		{
 			Coin.Play();
 		}

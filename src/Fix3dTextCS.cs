@@ -11,7 +11,7 @@ public class Fix3dTextCS : MonoBehaviour
 
 	private void Start()
 	{
-		((TextMesh)((Component)this).gameObject.GetComponent<TextMesh>()).@text = ArabicFixer.Fix(this.@text, this.@tashkeel, this.@hinduNumbers);
+		gameObject.GetComponent<TextMesh>().text = ArabicFixer.Fix(text, tashkeel, hinduNumbers);
 	}
 
 	private void Update()

@@ -11,7 +11,7 @@ public class FixGUITextCS : MonoBehaviour
 
 	private void Start()
 	{
-		((GUIText)((Component)this).gameObject.guiText).@text = ArabicFixer.Fix(this.@text, this.@tashkeel, this.@hinduNumbers);
+		gameObject.guiText.text = ArabicFixer.Fix(text, tashkeel, hinduNumbers);
 	}
 
 	private void Update()

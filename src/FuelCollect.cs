@@ -14,12 +14,12 @@ public class FuelCollect : MonoBehaviour
 	{
 		if (FuelCollected != null)
 		{
-			this.FuelCollected();
+			FuelCollected();
 		}
 		Fuel.FuelRefill();
-		if (Object.op_Implicit((Object)(object)fuelPickAudio) && Object.op_Implicit((Object)(object)((Component)this).audio))
+		if (fuelPickAudio && audio)
 		{
-			((Component)this).audio.PlayOneShot(fuelPickAudio, 1f);
+			audio.PlayOneShot(fuelPickAudio, 1f);
 		}
 	}
 }

@@ -54,9 +54,9 @@ public class FuelSpawn : MonoBehaviour
 	private void RespawnCanister()
 	{
 		totalCollected++;
-		if (Object.op_Implicit((Object)(object)missions))
+		if (missions)
 		{
-			missions.CheckMissions(MissionActions.Collect, MissionGoals.Fuel, totalCollected, false);
+			missions.CheckMissions(MissionActions.Collect, MissionGoals.Fuel, totalCollected);
 		}
 		if (PlayerPrefs.HasKey("SelectedStage"))
 		{
@@ -82,8 +82,7 @@ public class FuelSpawn : MonoBehaviour
 		}
 		if (maxCollectible == -1)
 		{
-			int selectSpawn = 0;
-			int spawnCount = 0;
+			int spawnCount;
 			if (totalCollected <= easyTotal)
 			{
 				spawnCount = easySpawnPoints;
@@ -96,25 +95,25 @@ public class FuelSpawn : MonoBehaviour
 			{
 				spawnCount = SpawnPoints.Length;
 			}
-			selectSpawn = Random.Range(0, spawnCount);
-			if (((Component)FuelCanister).gameObject.transform.position == SpawnPoints[selectSpawn].transform.position && spawnCount > 1)
+			int selectSpawn = Random.Range(0, spawnCount);
+			if (FuelCanister.gameObject.transform.position == SpawnPoints[selectSpawn].transform.position && spawnCount > 1)
 			{
 				selectSpawn = (selectSpawn + Random.Range(1, spawnCount)) % spawnCount;
 			}
-			((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
+			FuelCanister.gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
 		}
 		else if (totalCollected <= maxCollectible)
 		{
-			int selectSpawn2 = Random.Range(0, SpawnPoints.Length);
-			((Component)FuelCanister).gameObject.transform.position = SpawnPoints[selectSpawn2].transform.position;
+			int selectSpawn = Random.Range(0, SpawnPoints.Length);
+			FuelCanister.gameObject.transform.position = SpawnPoints[selectSpawn].transform.position;
 		}
 		else
 		{
-			((Component)FuelCanister).collider.enabled = false;
-			((Component)FuelCanister).transform.position = new Vector3(1024f, 0f, 0f);
-			if (Object.op_Implicit((Object)(object)trackerSprite))
+			FuelCanister.collider.enabled = false;
+			FuelCanister.transform.position = new Vector3(1024f, 0f, 0f);
+			if (trackerSprite)
 			{
-				((Component)trackerSprite).renderer.enabled = false;
+				trackerSprite.renderer.enabled = false;
 			}
 		}
 	}

@@ -13,12 +13,12 @@ public class InGameAds : MonoBehaviour
 	private void OnEnable()
 	{
 		AdMob.init("YOUR_ADMOB_APP_ID_1", "YOUR_ADMOB_APP_ID_2");
-		AdMob.setTestDevices(new string[1] { "YOUR_TEST_DEVICE_ID" });
+		AdMob.setTestDevices(new string[] { "YOUR_TEST_DEVICE_ID" });
 		if (EnableAdmobBanner)
 		{
 			AdMob.createBanner("YOUR_BANNER_AD_UNIT_ID_1", "YOUR_BANNER_AD_UNIT_ID_2", AdMobBanner.Banner, AdMobLocation.BottomCenter);
 		}
-		((MonoBehaviour)this).StartCoroutine(RequestInterstital());
+		StartCoroutine(RequestInterstital());
 	}
 
 	public System.Collections.IEnumerator RequestInterstital()
@@ -27,7 +27,7 @@ public class InGameAds : MonoBehaviour
 		{
 			AdMob.requestInterstital("YOUR_INTERSTITIAL_AD_UNIT_ID_1", "YOUR_INTERSTITIAL_AD_UNIT_ID_2");
 		}
-		yield return (object)null;
+		yield return null;
 	}
 
 	public void ShowInterstital()

@@ -14,7 +14,7 @@ public class LikeLink : MonoBehaviour
 	{
 		if (PlayerPrefs.HasKey("Liked") && likeSprite != null)
 		{
-			((Component)likeSprite).gameObject.SetActive(false);
+			likeSprite.gameObject.SetActive(false);
 		}
 	}
 
@@ -23,7 +23,7 @@ public class LikeLink : MonoBehaviour
 		Application.OpenURL(linkTo);
 		if (likeSprite != null)
 		{
-			((Component)likeSprite).gameObject.SetActive(false);
+			likeSprite.gameObject.SetActive(false);
 		}
 		if (!PlayerPrefs.HasKey("Liked") && mainmenuManager != null)
 		{

@@ -12,19 +12,19 @@ public class LockPositionCorrection : MonoBehaviour
 
 	private void Start()
 	{
-		Yoffset = ((Component)this).transform.localPosition.y + Yoffset;
+		Yoffset = transform.localPosition.y + Yoffset;
 		CorrectPosition();
 	}
 
 	public void CorrectPosition()
 	{
-		float num = (rightButton.position.x - leftButton.position.x) / 2f;
-		((Component)this).transform.localPosition = new Vector3(rightButton.localPosition.x - num, Yoffset, ((Component)this).transform.localPosition.z);
+		float halfDistance = (rightButton.position.x - leftButton.position.x) / 2f;
+		transform.localPosition = new Vector3(rightButton.localPosition.x - halfDistance, Yoffset, transform.localPosition.z);
 	}
 
 	public void DisplayPrice(int price)
 	{
-		if (Object.op_Implicit((Object)(object)objPrice))
+		if (objPrice)
 		{
 			objPrice.text = price.ToString();
 			objPrice.Commit();

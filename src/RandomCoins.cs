@@ -16,20 +16,20 @@ public class RandomCoins : MonoBehaviour
 
 	public void CoinsEnded()
 	{
-		((MonoBehaviour)this).Invoke("RecreateShape", 5f);
+		Invoke("RecreateShape", 5f);
 	}
 
 	private void RecreateShape()
 	{
-		Object.Destroy((Object)(object)currentShape);
+		Destroy(currentShape);
 		int selectShape = Random.Range(0, coinShapes.Length);
 		CreateShape(selectShape);
 	}
 
 	private void CreateShape(int selectShape)
 	{
-		currentShape = (GameObject)(object)(Object.Instantiate(coinShapes[selectShape]) as GameObject);
-		currentShape.transform.position = ((Component)this).gameObject.transform.position;
+		currentShape = Instantiate(coinShapes[selectShape]) as GameObject;
+		currentShape.transform.position = gameObject.transform.position;
 		CoinShapeScript = currentShape.GetComponent<CoinShape>();
 		CoinShapeScript.randomCoins = this;
 	}

@@ -8,10 +8,10 @@ public class RepairPickUp : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		if (RepairPickUp.RepairCollected != null)
+		if (RepairCollected != null)
 		{
-			RepairPickUp.RepairCollected();
+			RepairCollected();
 		}
-		((Component)this).gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

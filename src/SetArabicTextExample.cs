@@ -7,7 +7,7 @@ public class SetArabicTextExample : MonoBehaviour
 
 	private void Start()
 	{
-		((Component)this).gameObject.guiText.text = "This sentence (wrong display):\n" + text + "\n\nWill appear correctly as:\n" + ArabicFixer.Fix(this.@text, false, false);
+		gameObject.guiText.text = "This sentence (wrong display):\n" + text + "\n\nWill appear correctly as:\n" + ArabicFixer.Fix(text, false, false);
 	}
 
 	private void Update()

@@ -12,39 +12,39 @@ public class VideoAds : MonoBehaviour
 
 	private void Awake()
 	{
-		UnityAds.setCampaignsAvailableDelegate(new UnityAds.UnityAdsCampaignsAvailable(UnityAdsCampaignsAvailable));
-		UnityAds.setHideDelegate(new UnityAds.UnityAdsHide(UnityAdsHide));
-		UnityAds.setShowDelegate(new UnityAds.UnityAdsShow(UnityAdsShow));
-		UnityAds.setCampaignsFetchFailedDelegate(new UnityAds.UnityAdsCampaignsFetchFailed(UnityAdsCampaignsFetchFailed));
-		UnityAds.setVideoCompletedDelegate(new UnityAds.UnityAdsVideoCompleted(UnityAdsVideoCompleted));
-		UnityAds.setVideoStartedDelegate(new UnityAds.UnityAdsVideoStarted(UnityAdsVideoStarted));
+		UnityAds.setCampaignsAvailableDelegate(UnityAdsCampaignsAvailable);
+		UnityAds.setHideDelegate(UnityAdsHide);
+		UnityAds.setShowDelegate(UnityAdsShow);
+		UnityAds.setCampaignsFetchFailedDelegate(UnityAdsCampaignsFetchFailed);
+		UnityAds.setVideoCompletedDelegate(UnityAdsVideoCompleted);
+		UnityAds.setVideoStartedDelegate(UnityAdsVideoStarted);
 	}
 
 	public void UnityAdsCampaignsAvailable()
 	{
-		Debug.Log((object)"ADS: CAMPAIGNS READY!");
+		Debug.Log("ADS: CAMPAIGNS READY!");
 		_campaignsAvailable = true;
 	}
 
 	public void UnityAdsCampaignsFetchFailed()
 	{
-		Debug.Log((object)"ADS: CAMPAIGNS FETCH FAILED!");
+		Debug.Log("ADS: CAMPAIGNS FETCH FAILED!");
 	}
 
 	public void UnityAdsShow()
 	{
-		Debug.Log((object)"ADS: SHOW");
+		Debug.Log("ADS: SHOW");
 	}
 
 	public void UnityAdsHide()
 	{
-		Debug.Log((object)"ADS: HIDE");
+		Debug.Log("ADS: HIDE");
 	}
 
 	public void UnityAdsVideoCompleted(string rewardItemKey, bool skipped)
 	{
-		Debug.Log((object)("ADS: VIDEO COMPLETE : " + rewardItemKey + " - " + skipped));
-		if (!skipped && Object.op_Implicit((Object)(object)mainMenuManager))
+		Debug.Log("ADS: VIDEO COMPLETE : " + rewardItemKey + " - " + skipped);
+		if (!skipped && mainMenuManager)
 		{
 			mainMenuManager.GiveGold(watchReward);
 		}
@@ -52,7 +52,7 @@ public class VideoAds : MonoBehaviour
 
 	public void UnityAdsVideoStarted()
 	{
-		Debug.Log((object)"ADS: VIDEO STARTED!");
+		Debug.Log("ADS: VIDEO STARTED!");
 	}
 
 	public void ShowAds()
@@ -65,23 +65,23 @@ public class VideoAds : MonoBehaviour
 			}
 			else
 			{
-				((MonoBehaviour)this).StartCoroutine(ShowNoService());
+				StartCoroutine(ShowNoService());
 			}
 		}
 		else
 		{
-			((MonoBehaviour)this).StartCoroutine(ShowNoService());
+			StartCoroutine(ShowNoService());
 		}
 	}
 
 	private System.Collections.IEnumerator ShowNoService()
 	{
-		if (Object.op_Implicit((Object)(object)noServicePopUp))
+		if (noServicePopUp)
 		{
 			noServicePopUp.localPosition = Vector3.zero;
 		}
-		yield return (object)new WaitForSeconds(3f);
-		if (Object.op_Implicit((Object)(object)noServicePopUp))
+		yield return new WaitForSeconds(3f);
+		if (noServicePopUp)
 		{
 			noServicePopUp.localPosition = new Vector3(0f, 2000f, 0f);
 		}

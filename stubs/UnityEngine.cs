@@ -23,12 +23,6 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object exists)
 		{
-			return op_Implicit(exists);
-		}
-
-		// The decompiled scripts call the operator by its method name; this plain method does the same test.
-		public static bool op_Implicit(Object exists, bool unused = true)
-		{
 			return (object)exists != null && !exists.gone;
 		}
 
@@ -61,12 +55,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 			transform = new Transform { go = this };
 			components.Add(transform);
-		}
-
-		// The decompiled scripts cast a GameObject to Component to reach its components.
-		public static explicit operator Component(GameObject gameObject)
-		{
-			return gameObject.transform;
 		}
 
 		internal bool activeInHierarchy
@@ -324,6 +312,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Rad2Deg = 57.29578f;
+
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
