@@ -59,21 +59,19 @@ public class GameOver : MonoBehaviour {
 			// The stage best is kept under StageMaxScore plus the stage index. A missing key is
 			// first written as 0.
 			if(PlayerPrefs.HasKey("SelectedStage")) {
-				// This local hides the currentScore field inside this block only.
-				int currentScore = 0;
+				int maxScore = 0;
 				if(PlayerPrefs.HasKey("StageMaxScore" + PlayerPrefs.GetInt("SelectedStage").ToString())) {
-					currentScore = PlayerPrefs.GetInt("StageMaxScore" + PlayerPrefs.GetInt("SelectedStage").ToString());
+					maxScore = PlayerPrefs.GetInt("StageMaxScore" + PlayerPrefs.GetInt("SelectedStage").ToString());
 				} else {
 					PlayerPrefs.SetInt("StageMaxScore" + PlayerPrefs.GetInt("SelectedStage").ToString(), 0);
-					currentScore = 0;
+					maxScore = 0;
 				}
-				if(TotalScore > currentScore) {
+				if(TotalScore > maxScore) {
 					PlayerPrefs.SetInt("StageMaxScore" + PlayerPrefs.GetInt("SelectedStage").ToString(), TotalScore);
 				}
 			}
 			if(finalScore) {
 				finalScore.ShowScore(TotalScore);
-				// This is the field again, because the local went out of scope above.
 				currentScore.SetScore(TotalScore);
 			}
 			if(finishedTexts.Length > 0) {
@@ -125,10 +123,8 @@ public class GameOver : MonoBehaviour {
 	void fbSendScore () {
 		if (FacebookCombo.isSessionValid ()) {
 			var path = "me/scores";
-			int _score = TotalScore;
-			
 			var parameters = new Dictionary<string,object>();
-			parameters["score"] = _score.ToString();
+			parameters["score"] = TotalScore.ToString();
 			
 			Facebook.instance.graphRequest( path, HTTPVerb.GET, fbSendScoreCompletionHandler );
 		}

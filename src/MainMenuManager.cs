@@ -826,12 +826,12 @@ public class MainMenuManager : MonoBehaviour {
 	
 	private void MuteMusic()
 	{
-		int Music = 0;
+		int isMute = 0;
 		if(PlayerPrefs.HasKey("Music"))
 		{
-			Music = PlayerPrefs.GetInt("Music");
+			isMute = PlayerPrefs.GetInt("Music");
 		}
-		if(Music == 0)
+		if(isMute == 0)
 		{
 			PlayerPrefs.SetInt("Music",1);
 		}
@@ -843,12 +843,12 @@ public class MainMenuManager : MonoBehaviour {
 	}
 	private void MusicDisplay()
 	{
-		int Music = 0;
+		int isMute = 0;
 		if(PlayerPrefs.HasKey("Music"))
 		{
-			Music = PlayerPrefs.GetInt("Music");
+			isMute = PlayerPrefs.GetInt("Music");
 		}
-		if(Music == 1)
+		if(isMute == 1)
 		{
 			if(this.Music)
 			{

@@ -9,12 +9,11 @@ public class StageStatsDisplay : MonoBehaviour {
 
 	public void DisplayStats (float timePlayed = 0, int fuelCollected = 0, int coinsCollected = 0, int bestDrift = 0) {
 		if(totalTime) {
-			float _timePlayed = (float) timePlayed;
 			// The cast binds before the division. For example, 75.37 seconds gives "1:15.3", and
 			// 65 seconds gives "1:5.0" because seconds are not padded.
-			int minutes = (int) _timePlayed / 60;
-			int seconds = (int) _timePlayed % 60;
-			int fraction = (int) (_timePlayed * 10) % 10;
+			int minutes = (int) timePlayed / 60;
+			int seconds = (int) timePlayed % 60;
+			int fraction = (int) (timePlayed * 10) % 10;
 			string displayTime = System.String.Format("{0}:{1}.{2}", minutes, seconds, fraction);
 			totalTime.text = displayTime;
 			totalTime.Commit();
